@@ -56,7 +56,7 @@ namespace RodneCisloAIC
             if (!String.IsNullOrEmpty(Cislo))
             {
                 long NumericValue;
-                if (Int64.TryParse(Cislo, out NumericValue))
+                if (Int64.TryParse(Cislo, System.Globalization.NumberStyles.None, null, out NumericValue))
                 {
                     int Rocnik = 0, Mesic = 0, Den = 0;
                     Sex Pohlavi = Sex.Male;
@@ -238,7 +238,7 @@ namespace RodneCisloAIC
             if (!String.IsNullOrEmpty(Cislo))
             {
                 long NumericValue;
-                if (Int64.TryParse(Cislo, out NumericValue))
+                if (Int64.TryParse(Cislo, System.Globalization.NumberStyles.None, null, out NumericValue))
                 {
                     if (Cislo.Length == 8)
                     {
